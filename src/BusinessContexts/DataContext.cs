@@ -2,6 +2,7 @@ using WeltaTra.Dtos;
 using WeltaTra.NetworkLayer;
 using WeltaTra.NetworkLayer.Providers;
 using WeltaTra.NetworkLayer.URIs;
+using BaseResponse = WeltaTra.NetworkLayer.BaseResponse;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Linq;
@@ -197,8 +198,8 @@ namespace WeltaTra.BusinessContexts
                     {
                         searchCriteria = new
                         {
-                            catid = chapterid,
-                            chapterid = catid
+                            catid,
+                            chapterid
                         },
                         pagerInfo = new
                         {

@@ -1,4 +1,3 @@
-using WeltaTra.Services.SlideshowService;
 using WeltaTra.ViewModels;
 
 namespace WeltaTra.Views;

@@ -1,12 +1,6 @@
-using CommunityToolkit.Maui.Alerts;
-using CommunityToolkit.Maui.Core;
 using CommunityToolkit.Mvvm.Messaging;
 using FFImageLoading.Maui;
-using WeltaTra.Clients;
-using WeltaTra.Dtos.ChaptersDTO;
-using WeltaTra.Helpers.Alert;
-using WeltaTra.Messages.DataMessages;
-using Microsoft.Extensions.Logging;
+using WeltaTra.ViewModels;
 
 namespace WeltaTra.Views;
 
@@ -14,9 +8,24 @@ public partial class MainPage : ContentPage
 {
     private static readonly Color AccentColor = Color.FromArgb("#34C2E2");
 
+    private MainPage rootPage;
+
     public MainPage()
     {
         InitializeComponent();
+        BindingContext = Application.Current?.Handler?.MauiContext?.Services?.GetService<MainViewModel>();
+    }
+
+    protected override async void OnNavigatedTo(NavigatedToEventArgs args)
+    {
+        try
+        {
+            (BindingContext as MainViewModel)?.LoadingCommand.Execute(null);
+        }
+        catch (Exception ex)
+        {
+            await (BindingContext as MainViewModel)?.ShowAlert(ex?.Message);
+        }
     }
 
     private void InitializeComponent()
@@ -299,6 +308,35 @@ public partial class MainPage : ContentPage
             Background = CreateGradient(new Point(0, 1), gradientEnd),
             Content = content
         };
+    }
+
+    private object LoadDataTemplate()
+    {
+        var name = new Label
+        {
+            FontSize = 16,
+            HorizontalOptions = LayoutOptions.Center,
+            HorizontalTextAlignment = TextAlignment.Center,
+            TextColor = Colors.White,
+            VerticalOptions = LayoutOptions.Center,
+            VerticalTextAlignment = TextAlignment.Center
+        };
+        name.SetBinding(Label.TextProperty, "name");
+
+        var tap = new TapGestureRecognizer();
+        tap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.GoToSubCatsPageCommand", source: rootPage));
+        tap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
+
+        var frame = new Frame
+        {
+            Padding = new Thickness(12),
+            CornerRadius = 9,
+            Background = CreateGradient(new Point(0, 1), AccentColor),
+            Content = name
+        };
+        frame.GestureRecognizers.Add(tap);
+
+        return frame;
     }
 
     private static Frame CreateMenuFrame(string title, string commandPath)

@@ -1,6 +1,4 @@
 using Android.OS;
-using WeltaTra.Audios.Core;
-using WeltaTra.Services.SlideshowService;
 using WeltaTra.Stores;
 using WeltaTra.Stores.making_request;
 using WeltaTra.Views;

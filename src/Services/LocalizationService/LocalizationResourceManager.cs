@@ -78,6 +78,7 @@ public partial class LocalizationResourceManager
 		set
 		{
 			if (value == null || _instance == null || _instance.Culture.Name == value.Name) { return; }
+			_instance.Culture = value;
 
 			CurrentLang.English = value.TwoLetterISOLanguageName switch
 			{
@@ -88,10 +89,9 @@ public partial class LocalizationResourceManager
 			};
 
 			IsEnglish = CurrentLang.English;
-			_instance.Culture = value;
 			Preferences.Default.Set("IsEnglish", IsEnglish);
 
-			MainMenuPageViewModel.ResetFirstLoadRecitation();
+			MainViewModel.ResetFirstLoadRecitation();
 
 			if (LastIsEnglishBoolForReset != IsEnglish && CurrentCultureCodeChanged != null) CurrentCultureCodeChanged(IsEnglish);
 			if (LastIsEnglishBoolForReset != IsEnglish) LastIsEnglishBoolForReset = IsEnglish;
@@ -130,9 +130,11 @@ public partial class LocalizationResourceManager
 
 	readonly ResourceManager resManager;
 
+	public CultureInfo Culture { get; set; } = new(IsEnglish ? "en-US" : "ar-SA");
+
 	public LocalizationResourceManager()
 	{
-		resManager = new("WeltaTra.Resources.Strings", typeof(LocalizationResourceManager).Assembly!);
+		resManager = new("WeltaTra.Resources.Strings.AppResources", typeof(LocalizationResourceManager).Assembly!);
 
 		IsEnglish = Preferences.Default.Get(nameof(IsEnglish), false);
 

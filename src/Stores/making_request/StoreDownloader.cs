@@ -28,7 +28,7 @@ public class StoreDownloader
 	/// <param name="toDownload">هل نواصل الاتصال بالرابط</param>
 	public async Task CheckingAndDownloading(bool toDownload)
 	{
-		string dataUrl = "https://drive.google.com/uc?export=download&confirm=00000&id=YOUR_FILE_ID";
+		string dataUrl = Environment.GetEnvironmentVariable("WELTATRA_DATA_URL") ?? "https://drive.google.com/uc?export=download&confirm=00000&id=YOUR_FILE_ID";
 
 		if (toDownload)
 		{

@@ -17,7 +17,7 @@ public partial class ToastPopup : PopupPage
     protected override void OnAppearing()
     {
         base.OnAppearing();
-       
+        HidePopup();
     }
     public static readonly BindableProperty message = BindableProperty.Create(
     propertyName: nameof(Message),

@@ -1,4 +1,3 @@
-using WeltaTra.Models;
 using WeltaTra.ViewModels;
 
 namespace WeltaTra.Views;

@@ -1,4 +1,3 @@
-using WeltaTra.Resources.Styles;
 using WeltaTra.ViewModels;
 using Microsoft.Extensions.DependencyInjection;
 

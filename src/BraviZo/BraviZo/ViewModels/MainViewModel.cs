@@ -7,10 +7,7 @@ using CommunityToolkit.Mvvm.Input;
 using WeltaTra.Cashing;
 using WeltaTra.Dtos;
 using WeltaTra.MarkupExtensions;
-using WeltaTra.Models;
 using WeltaTra.Helpers;
-using Microsoft.Maui.Controls.Compatibility;
-using Microsoft.Maui.Layouts;
 using Microsoft.Maui.ApplicationModel;
 
 namespace WeltaTra.ViewModels;
@@ -35,6 +32,8 @@ public partial class MainViewModel : BaseViewModel
     }
     public StatisticDto Statistics => SingletonLockups.CurrentInstance.GetStatistics();
     public string HijriDate => ConvertToHijriDate.TryConvertToHijriDate(DateTime.Now); 
+
+    public static void ResetFirstLoadRecitation() => SingletonLockups.CurrentInstance.Reset();
 
     [RelayCommand]
     public async Task GoToTaragemPage()

@@ -130,7 +130,7 @@ public partial class SearchPageViewModel : BaseViewModel
             if (SelectedBook is null)
             {
                 IsBusy = true;
-                var ahadith = await _dataContext.SearchAhadithTxtAsync(SearchTxt,++CurrentPage);
+                var ahadith = await _dataContext.SearchAhadithTxtAsync(SearchTxt,CurrentPage);
                 if (ahadith is not null && ahadith.GridData is not null)
                 {
                     TotalPages = ahadith.TotalPageCount;

@@ -21,13 +21,14 @@ public partial class SearchResultViewModel : BaseViewModel
         }
     }
 
+    [RelayCommand]
     async Task ShareText(string text)
     {
         try
         {
             ShareTextRequest request = new ShareTextRequest
             {
-                Text = "www.google.com",
+                Text = text,
                 Title = "Share Text"
             };
             await Share.RequestAsync(request);

@@ -1,5 +1,4 @@
 using WeltaTra.NetworkLayer.BaseResponse;
-using WeltaTra.Resources.Delegates;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

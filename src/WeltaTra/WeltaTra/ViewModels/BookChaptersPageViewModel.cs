@@ -4,7 +4,6 @@ using CommunityToolkit.Maui.Core.Extensions;
 using CommunityToolkit.Mvvm.Input;
 using WeltaTra.Dtos;
 using WeltaTra.NetworkLayer.BaseResponse;
-using WeltaTra.Pages;
 using Microsoft.Maui.Networking;
 
 namespace WeltaTra.ViewModels
