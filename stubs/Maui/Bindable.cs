@@ -112,6 +112,14 @@ public class Element : BindableObject
 
     public IElementHandler Handler { get; set; }
 
+    // A child that this element holds gets it as its parent.
+    internal T Adopt<T>(T child) where T : Element
+    {
+        if (child != null)
+            child.Parent = this;
+        return child;
+    }
+
     protected virtual void OnParentSet() { }
 }
 
@@ -119,8 +127,7 @@ public class ElementCollection<T>(Element owner) : Collection<T> where T : Eleme
 {
     protected override void InsertItem(int index, T item)
     {
-        base.InsertItem(index, item);
-        item.Parent = owner;
+        base.InsertItem(index, owner.Adopt(item));
     }
 }
 

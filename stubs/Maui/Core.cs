@@ -54,7 +54,6 @@ namespace Microsoft.Maui
         protected MauiApplication(IntPtr handle, JniHandleOwnership ownership) { }
 
         public static MauiApplication Current { get; private set; }
-        public IServiceProvider Services { get; private set; }
         public IApplication Application { get; private set; }
 
         protected abstract MauiApp CreateMauiApp();
@@ -62,9 +61,9 @@ namespace Microsoft.Maui
         public virtual void OnCreate()
         {
             Current = this;
-            Services = CreateMauiApp().Services;
-            Application = Services.GetRequiredService<IApplication>();
-            ((Controls.Element)Application).Handler = new ElementHandler(new MauiContext(Services));
+            var services = CreateMauiApp().Services;
+            Application = services.GetRequiredService<IApplication>();
+            ((Controls.Element)Application).Handler = new ElementHandler(new MauiContext(services));
         }
     }
 

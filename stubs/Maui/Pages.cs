@@ -39,12 +39,7 @@ namespace Microsoft.Maui.Controls
         public View Content
         {
             get => content;
-            set
-            {
-                content = value;
-                if (value != null)
-                    value.Parent = this;
-            }
+            set => content = Adopt(value);
         }
     }
 

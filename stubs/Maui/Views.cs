@@ -92,12 +92,7 @@ public class ContentView : View
     public View Content
     {
         get => content;
-        set
-        {
-            content = value;
-            if (value != null)
-                value.Parent = this;
-        }
+        set => content = Adopt(value);
     }
 
     public Thickness Padding { get; set; }

@@ -197,7 +197,8 @@ public class ToolsTests
         Assert.Equal("No Internet", toast.Message);
         Assert.Equal(FlowDirection.RightToLeft, toast.FlowDirection);
 
-        await Task.Delay(4200);
-        Assert.DoesNotContain(toast, PopupNavigation.Instance.PopupStack);
+        await Task.Delay(3500);
+        Assert.Contains(toast, PopupNavigation.Instance.PopupStack);
+        await Until(() => !PopupNavigation.Instance.PopupStack.Contains(toast));
     }
 }
