@@ -19,6 +19,8 @@ namespace WeltaTra.ViewModels
     {
         [ObservableProperty]
         private bool aboutBookVisiblity;
+        [ObservableProperty]
+        private bool isBookInfoVisible;
 
         private bool _isSharh;
         public bool isSharh

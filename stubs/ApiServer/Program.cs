@@ -28,11 +28,11 @@ api.MapPost("bab/searchpaging", (JsonObject body) =>
             && Int(section["chapter_id"]) == Int(body["searchCriteria"]?["chapterid"]))
         .OrderBy(section => Int(section["bab_id"])), body));
 
-// A section's hadiths, or with Hadith_Text a search in one book.
+// A section's hadiths, or with Hadith_Text a search in one book; the app asks for no page, so every matching row comes back.
 api.MapPost("hadithneworg/search", (JsonObject body) => body["Hadith_Text"] is { } text
-    ? Paged(Table("hadiths").Where(hadith => Int(hadith["cat_id"]) == Int(body["CategoryID"]) && Matches(hadith, text)).Select(Full), body)
-    : Paged(Table("hadiths").Where(hadith => Int(hadith["cat_id"]) == Int(body["SelectedCatId"])
-        && Int(hadith["chapter_id"]) == Int(body["SelectedChapterId"]) && Int(hadith["bab_id"]) == Int(body["SelBabId"])).Select(Full), body));
+    ? List(Table("hadiths").Where(hadith => Int(hadith["cat_id"]) == Int(body["CategoryID"]) && Matches(hadith, text)).Select(Full))
+    : List(Table("hadiths").Where(hadith => Int(hadith["cat_id"]) == Int(body["SelectedCatId"])
+        && Int(hadith["chapter_id"]) == Int(body["SelectedChapterId"]) && Int(hadith["bab_id"]) == Int(body["SelBabId"])).Select(Full)));
 api.MapPost("hadithneworg/searchtext", (JsonObject body) =>
     Paged(Table("hadiths").Where(hadith => Matches(hadith, body["searchCriteria"]?["Hadith_Text"])).Select(Full), body));
 

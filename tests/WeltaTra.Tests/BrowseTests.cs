@@ -155,6 +155,16 @@ public class BrowseTests
 
         await sections.PreviousBookCommand.ExecuteAsync(null);
         await Until(() => sections.Babs.Select(bab => bab.name).SequenceEqual(Sections(1)));
+
+        // After a chapter's second page, the chapter beside it starts again at its first page.
+        await sections.NextBookCommand.ExecuteAsync(null);
+        await Until(() => sections.Babs.Select(bab => bab.name).SequenceEqual(Sections(2)));
+        await sections.NextBookCommand.ExecuteAsync(null);
+        await Until(() => sections.Babs.Select(bab => bab.name).SequenceEqual(Sections(3).Take(10)));
+        await sections.GetNextPageCommand.ExecuteAsync(null);
+        Assert.Equal(Sections(3), sections.Babs.Select(bab => bab.name));
+        await sections.PreviousBookCommand.ExecuteAsync(null);
+        await Until(() => sections.Babs.Select(bab => bab.name).SequenceEqual(Sections(2)));
     }
 
     /// <summary>The hadiths of the first section of Sahih al-Bukhari.</summary>

@@ -358,6 +358,7 @@ namespace WeltaTra.ViewModels
                 {
                     int idx = BabId;
                     BabId = idx - 1;
+                    CurrentPageNum = 1;
                     GetAhadith();
                 }
             }
@@ -373,6 +374,7 @@ namespace WeltaTra.ViewModels
 
             int idx = BabId;
             BabId = idx + 1;
+            CurrentPageNum = 1;
             GetAhadith();
         }
 

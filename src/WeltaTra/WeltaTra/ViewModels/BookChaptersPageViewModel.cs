@@ -235,6 +235,7 @@ namespace WeltaTra.ViewModels
                 {
                     HasPrevious = true;
                     ChapterId = ChapterId - 1;
+                    CurrentPageNum = 1;
                     GetBabs();
 
                 }
@@ -253,6 +254,7 @@ namespace WeltaTra.ViewModels
         public async Task NextBook()
         {
             ChapterId = ChapterId + 1;
+            CurrentPageNum = 1;
             GetBabs();
         }
         [RelayCommand]
