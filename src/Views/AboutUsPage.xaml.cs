@@ -29,7 +29,7 @@ public partial class AboutUsPage : ContentPage
 		}
 		catch(Exception ex)
 		{
-			await (BindingContext as MainViewModel)?.ShowAlert(ex?.Message);
+			await (BindingContext as AboutUsViewModel)?.ShowAlert(ex?.Message);
 		}
 	}
 

@@ -12,7 +12,7 @@ public partial class BaseContentPage : ContentView
 
     public View ContentView
     {
-        get => ViewContainer;
+        get => ViewContainer.Content;
         set
         {
             if (Equals(ContentView, value))

@@ -40,7 +40,7 @@ public class StoreDownloader
 			else
 			{
 				HttpWebRequest webReq = (HttpWebRequest)WebRequest.Create(requestUriString: dataUrl)!;
-				WebResponse webResp = await webReq
+				using WebResponse webResp = await webReq
 									.GetResponseAsync();
 				int total_size = (int)webResp.ContentLength;
 				await System.IO.File.WriteAllBytesAsync(HadithDataLocalPath(),

@@ -19,7 +19,7 @@ namespace WeltaTra.MarkupExtensions
 
         public object? this[string resourceKey]
         {
-            get => AppResources.ResourceManager.GetObject(resourceKey, AppResources.Culture) ?? Array.Empty<byte>();
+            get => AppResources.ResourceManager.GetObject(resourceKey, AppResources.Culture) ?? string.Empty;
         }
 
         public void SetCulture(CultureInfo culture)

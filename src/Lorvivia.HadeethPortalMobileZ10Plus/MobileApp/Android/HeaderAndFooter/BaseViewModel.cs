@@ -189,7 +189,7 @@ public partial class BaseViewModel : ObservableObject
                 var newFile = Path.Combine(FileSystem.CacheDirectory, result.FileName);
                 ImageFromCamera = result.FullPath;
 
-                var stream = await result.OpenReadAsync();
+                using var stream = await result.OpenReadAsync();
 
                 System.IO.Stream streamImage = stream;
                 byte[] bytes = new byte[streamImage.Length];
