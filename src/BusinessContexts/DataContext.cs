@@ -35,7 +35,7 @@ namespace WeltaTra.BusinessContexts
             }
             catch (System.Exception)
             {
-                return null;
+                throw;
             }
         }
         public async Task<IEnumerable<BookDto>> GetSharhBooksAsync(int catid)
@@ -58,7 +58,7 @@ namespace WeltaTra.BusinessContexts
             }
             catch (System.Exception)
             {
-                return null;
+                throw;
             }
         }
         public async Task<BaseResponse.BaseResponse<List<TaragemDto>>> GetTaragemAsync(string name_startWith)
@@ -80,7 +80,7 @@ namespace WeltaTra.BusinessContexts
             }
             catch (System.Exception)
             {
-                return null;
+                throw;
             }
         }
         public async Task<IEnumerable<BookDto>> GetCatBooksAsync(int catid)
@@ -103,7 +103,7 @@ namespace WeltaTra.BusinessContexts
             }
             catch (System.Exception)
             {
-                return null;
+                throw;
             }
         }
         public async Task<IEnumerable<BookDto>> GetAllCatBooksAsync()
@@ -126,7 +126,7 @@ namespace WeltaTra.BusinessContexts
             }
             catch (System.Exception)
             {
-                return null;
+                throw;
             }
         }
         public async Task<BaseResponse.BaseResponse<List<BookChapterBabDto>>> GetSharhChaptersAsync(int catid, int bookId)
@@ -150,7 +150,7 @@ namespace WeltaTra.BusinessContexts
             }
             catch (System.Exception)
             {
-                return null;
+                throw;
             }
         }
         public async Task<BaseResponse.BaseResponse<List<BookChapterBabDto>>> GetBookChaptersAsync(int catid, int pageNumber)
@@ -184,7 +184,7 @@ namespace WeltaTra.BusinessContexts
             }
             catch (System.Exception)
             {
-                return null;
+                throw;
             }
         }
         public async Task<BaseResponse.BaseResponse<List<BookChapterBabDto>>> GetBookBabsAsync(int catid, int chapterid, int pageNumber)
@@ -219,7 +219,7 @@ namespace WeltaTra.BusinessContexts
             }
             catch (System.Exception)
             {
-                return null;
+                throw;
             }
         }
         public async Task<BaseResponse.BaseResponse<List<SharhDto>>> GetSharhAhadithAsync(int catid, int bookid, int babid, int pageNumber)
@@ -255,7 +255,7 @@ namespace WeltaTra.BusinessContexts
             }
             catch (System.Exception)
             {
-                return null;
+                throw;
             }
         }
         public async Task<BaseResponse.BaseResponse<List<FullHadithDto>>> GetBookBabAhadithAsync(int catid, int chapterid, int babid, int pageNumber)
@@ -278,7 +278,7 @@ namespace WeltaTra.BusinessContexts
             }
             catch (System.Exception)
             {
-                return null;
+                throw;
             }
         }
         public async Task<BaseResponse.BaseResponse<List<FullHadithDto>>> SearchAhadithAsync(string txt, int catid)
@@ -301,7 +301,7 @@ namespace WeltaTra.BusinessContexts
             }
             catch (System.Exception)
             {
-                return null;
+                throw;
             }
         }
         public async Task<BaseResponse.BaseResponse<List<FullHadithDto>>> SearchAhadithTxtAsync(string txt, int page)
@@ -324,7 +324,7 @@ namespace WeltaTra.BusinessContexts
             }
             catch (System.Exception)
             {
-                return null;
+                throw;
             }
         }
         public async Task<HadithTranslationsDto> GetHadithTranslationsAsync(int selid)
@@ -344,7 +344,7 @@ namespace WeltaTra.BusinessContexts
             }
             catch (System.Exception)
             {
-                return null;
+                throw;
             }
         }
         public async Task<List<TakhreegDto>> GetTakhreegAsync(int selid)
@@ -367,7 +367,7 @@ namespace WeltaTra.BusinessContexts
             }
             catch (System.Exception)
             {
-                return null;
+                throw;
             }
         }
         public async Task<StatisticDto> GetStatisticAsync()
@@ -390,7 +390,7 @@ namespace WeltaTra.BusinessContexts
             }
             catch (System.Exception)
             {
-                return null;
+                throw;
             }
         }
         public async Task<BaseResponse.BaseResponse<List<SharhDto>>> GetOtherShorohAsync(int selid, int catid)
@@ -413,7 +413,7 @@ namespace WeltaTra.BusinessContexts
             }
             catch (System.Exception)
             {
-                return null;
+                throw;
             }
         }
     }

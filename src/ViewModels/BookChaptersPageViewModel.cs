@@ -201,7 +201,7 @@ namespace WeltaTra.ViewModels
                 if (totalPages > CurrentPageNum)
                 {
                     CurrentPageNum += 1;
-                    Loading();
+                    await Loading();
                 }
 
             }

@@ -91,9 +91,10 @@ namespace WeltaTra.ViewModels
                 IsBusy = false;
 
             }
-            catch (Exception )
+            catch (Exception ex)
             {
                 IsBusy = false;
+                await ShowAlert(ex.Message);
             }
         }
 

@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Text.Json.Nodes;
 using Android.Runtime;
 using Microsoft.Maui.Controls;
+using WeltaTra.NetworkLayer.URIs;
 using WeltaTra.ViewModels;
 using Xunit;
 
@@ -76,6 +77,27 @@ public static class AppHost
                     foreach (var inner in Tree(child))
                         yield return inner;
         }
+    }
+
+    /// <summary>Runs an action with one of the portal's endpoints unreachable, and gives what the app alerted meanwhile.</summary>
+    public static async Task<string> AlertsWithout(string endpoint, Func<Task> action)
+    {
+        var uri = typeof(EndpointsUri).GetField(endpoint);
+        var address = uri.GetValue(null);
+        var console = Console.Out;
+        var alerts = new StringWriter();
+        uri.SetValue(null, "http://127.0.0.1:1/");
+        Console.SetOut(alerts);
+        try
+        {
+            await action();
+        }
+        finally
+        {
+            uri.SetValue(null, address);
+            Console.SetOut(console);
+        }
+        return alerts.ToString();
     }
 
     public static T Field<T>(object page, string name)

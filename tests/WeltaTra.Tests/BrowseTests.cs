@@ -1,6 +1,7 @@
 using System.Globalization;
 using Microsoft.Maui.Controls;
 using WeltaTra.Dtos;
+using WeltaTra.NetworkLayer.URIs;
 using WeltaTra.ViewModels;
 using WeltaTra.Views;
 using Xunit;
@@ -161,6 +162,10 @@ public class BrowseTests
         await Until(() => sections.Babs.Select(bab => bab.name).SequenceEqual(Sections(2)));
         await sections.NextBookCommand.ExecuteAsync(null);
         await Until(() => sections.Babs.Select(bab => bab.name).SequenceEqual(Sections(3).Take(10)));
+        // A next page that fails is told, and is asked for again on the next try.
+        var alerts = await AlertsWithout(nameof(EndpointsUri.GetBookBabsURI), () => sections.GetNextPageCommand.ExecuteAsync(null));
+        Assert.Contains("[alert]", alerts);
+        Assert.False(sections.IsBusy);
         await sections.GetNextPageCommand.ExecuteAsync(null);
         Assert.Equal(Sections(3), sections.Babs.Select(bab => bab.name));
         await sections.PreviousBookCommand.ExecuteAsync(null);
@@ -201,6 +206,10 @@ public class BrowseTests
         Assert.True(hadiths.HasPrevious);
         await hadiths.PreviousBabCommand.ExecuteAsync(null);
         await Until(() => hadiths.Ahadith.Select(hadith => hadith._hadithNewOrg.matn).SequenceEqual(Matns(1)));
+
+        var alerts = await AlertsWithout(nameof(EndpointsUri.GetBookBabsAhadithURI), () => hadiths.NextBabCommand.ExecuteAsync(null));
+        Assert.Contains("[alert]", alerts);
+        Assert.False(hadiths.IsBusy);
 
         await hadiths.BackToHomeCommand.ExecuteAsync(null);
         Assert.IsType<MainPage>(Shell.Current.CurrentPage);

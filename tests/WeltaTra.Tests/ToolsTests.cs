@@ -7,6 +7,7 @@ using Microsoft.Maui.Networking;
 using Plugin.LocalNotification;
 using RGPopup.Maui.Services;
 using WeltaTra.Cashing;
+using WeltaTra.NetworkLayer.URIs;
 using WeltaTra.Resources.Strings;
 using WeltaTra.Services.LocalizationService;
 using WeltaTra.ViewModels;
@@ -39,6 +40,9 @@ public class ToolsTests
         Assert.Equal(matching.Take(10), search.Ahadith.Select(hadith => hadith._hadithNewOrg.id));
         Assert.All(search.Ahadith, hadith => Assert.NotNull(hadith._cat.name + hadith._chapter.name + hadith._bab.name));
 
+        var alerts = await AlertsWithout(nameof(EndpointsUri.SearchAhadithTxtURI), () => search.SearchNextPageCommand.ExecuteAsync(null));
+        Assert.Contains("[alert]", alerts);
+        Assert.False(search.IsBusy);
         await search.SearchNextPageCommand.ExecuteAsync(null);
         await search.SearchNextPageCommand.ExecuteAsync(null);
         Assert.Equal(matching, search.Ahadith.Select(hadith => hadith._hadithNewOrg.id));
@@ -61,6 +65,9 @@ public class ToolsTests
         await taragem.GetTaragemWithCharCommand.ExecuteAsync("م");
         var expected = Table("narrators").Where(narrator => ((string)narrator["name"]).StartsWith("م")).ToList();
         Assert.Equal(expected.Select(narrator => (string)narrator["name"]), taragem.TaragemList.Select(narrator => narrator.name));
+        var alerts = await AlertsWithout(nameof(EndpointsUri.GetTaragemURI), () => taragem.GetTaragemWithCharCommand.ExecuteAsync("ع"));
+        Assert.Contains("[alert]", alerts);
+        Assert.False(taragem.IsBusy);
 
         await taragem.ViewDetailsCommand.ExecuteAsync(taragem.TaragemList[0]);
         var details = await Shown<WebViewViewModel>();

@@ -95,7 +95,7 @@ public partial class AnotherShorohViewModel : BaseViewModel, IQueryAttributable
         catch (Exception ex)
         {
             IsBusy = false;
-
+            await ShowAlert(ex.Message);
         }
     }
     [RelayCommand]

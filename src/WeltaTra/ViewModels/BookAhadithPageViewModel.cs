@@ -344,7 +344,7 @@ namespace WeltaTra.ViewModels
             catch (Exception ex)
             {
                 IsBusy = false;
-
+                await ShowAlert(ex.Message);
             }
         }
 
@@ -359,7 +359,7 @@ namespace WeltaTra.ViewModels
                     int idx = BabId;
                     BabId = idx - 1;
                     CurrentPageNum = 1;
-                    GetAhadith();
+                    await GetAhadith();
                 }
             }
             catch (Exception ex)
@@ -375,7 +375,7 @@ namespace WeltaTra.ViewModels
             int idx = BabId;
             BabId = idx + 1;
             CurrentPageNum = 1;
-            GetAhadith();
+            await GetAhadith();
         }
 
         [RelayCommand]
@@ -452,7 +452,7 @@ namespace WeltaTra.ViewModels
                     int pagenumber = CurrentPageNum;
                     CurrentPageNum = pagenumber + 1;
 
-                    Loading();
+                    await Loading();
                 }
             }
 

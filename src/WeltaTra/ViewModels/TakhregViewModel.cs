@@ -100,6 +100,7 @@ namespace WeltaTra.ViewModels
             catch (Exception e)
             {
                 IsBusy = false;
+                await ShowAlert(e.Message);
             }
         }
         

@@ -104,17 +104,25 @@ namespace WeltaTra.ViewModels
         [RelayCommand]
         public async Task GetTaragemWithChar(object character)
         {
-            if (character == null || !(character is string))
-                return;
+            try
+            {
+                if (character == null || !(character is string))
+                    return;
 
-            IsBusy = true;
+                IsBusy = true;
 
-            BaseResponse<List<TaragemDto>> response = await _dataContext.GetTaragemAsync(character.ToString());
-                
-            IsBusy = false;
+                BaseResponse<List<TaragemDto>> response = await _dataContext.GetTaragemAsync(character.ToString());
 
-            if (response != null && response.GridData != null)
-                TaragemList = response.GridData.ToObservableCollection();
+                IsBusy = false;
+
+                if (response != null && response.GridData != null)
+                    TaragemList = response.GridData.ToObservableCollection();
+            }
+            catch (Exception e)
+            {
+                IsBusy = false;
+                await ShowAlert(e.Message);
+            }
         }
     }
 }

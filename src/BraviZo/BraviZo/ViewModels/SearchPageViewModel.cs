@@ -108,6 +108,7 @@ public partial class SearchPageViewModel : BaseViewModel
         }
         catch (Exception ex)
         {
+            IsBusy = false;
             await ShowAlert(ex.Message);
         }
     }
@@ -214,6 +215,8 @@ public partial class SearchPageViewModel : BaseViewModel
         }
         catch (Exception ex)
         {
+            IsBusy = false;
+            CurrentPage--;
             await ShowAlert(ex.Message);
         }
         

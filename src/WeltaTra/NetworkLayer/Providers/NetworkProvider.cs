@@ -14,25 +14,24 @@ namespace WeltaTra.NetworkLayer.Providers
 {
     public class NetworkProvider : INetworkProvider
     {
-        private readonly Lazy<HttpClient> _httpClient = new(() =>
-        {
-            return new HttpClient
-            {
-                DefaultRequestHeaders =
-                {
-                    Accept =
-                    {
-                        new MediaTypeWithQualityHeaderValue("application/json")
-                    }
-                }
-            };
-        }, System.Threading.LazyThreadSafetyMode.ExecutionAndPublication);
+        // One handler (and its connections) for every call; each call gets its own client, so its token and headers stay its own.
+        private readonly Lazy<HttpMessageHandler> _httpHandler = new(() => new HttpClientHandler(),
+            System.Threading.LazyThreadSafetyMode.ExecutionAndPublication);
 
         private HttpClient GetOrCreateHttpClient(string authToken = "")
         {
             try
             {
-                var httpClient = _httpClient.Value;
+                var httpClient = new HttpClient(_httpHandler.Value, disposeHandler: false)
+                {
+                    DefaultRequestHeaders =
+                    {
+                        Accept =
+                        {
+                            new MediaTypeWithQualityHeaderValue("application/json")
+                        }
+                    }
+                };
                 httpClient.DefaultRequestHeaders.Authorization =
                     !string.IsNullOrEmpty(authToken) ? new AuthenticationHeaderValue("Bearer", authToken) : null;
                 return httpClient;
@@ -99,15 +98,15 @@ namespace WeltaTra.NetworkLayer.Providers
         {
             try
             {
-                var httpClient = GetOrCreateHttpClient(authToken);
+                using var httpClient = GetOrCreateHttpClient(authToken);
 
-                var httpResponseMessage = await httpClient.GetAsync(uri).ConfigureAwait(false);
+                using var httpResponseMessage = await httpClient.GetAsync(uri).ConfigureAwait(false);
 
                 return await HandleResponse<T>(httpResponseMessage).ConfigureAwait(false);
             }
             catch (Exception ex)
             {
-                return null;
+                throw;
             }
         }
 
@@ -115,7 +114,7 @@ namespace WeltaTra.NetworkLayer.Providers
         {
             try
             {
-                var httpClient = GetOrCreateHttpClient(authToken);
+                using var httpClient = GetOrCreateHttpClient(authToken);
 
                 if (headers != null)
                 {
@@ -131,13 +130,13 @@ namespace WeltaTra.NetworkLayer.Providers
                     content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
                 }
 
-                var httpResponseMessage = await httpClient.PostAsync(uri, content);
+                using var httpResponseMessage = await httpClient.PostAsync(uri, content);
 
                 return await HandleResponse<T>(httpResponseMessage);
             }
             catch(Exception ex)
             {
-                return null;
+                throw;
             }
         }
 
@@ -145,7 +144,7 @@ namespace WeltaTra.NetworkLayer.Providers
         {
             try
             {
-                var httpClient = GetOrCreateHttpClient(authToken);
+                using var httpClient = GetOrCreateHttpClient(authToken);
 
                 if (headers != null)
                 {
@@ -161,13 +160,13 @@ namespace WeltaTra.NetworkLayer.Providers
                     content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
                 }
 
-                var httpResponseMessage = await httpClient.PostAsync(uri, content);
+                using var httpResponseMessage = await httpClient.PostAsync(uri, content);
 
                 return await httpResponseMessage.Content.ReadAsStringAsync();
             }
             catch (Exception ex)
             {
-                return null;
+                throw;
             }
         }
     }

@@ -2,7 +2,7 @@ namespace WeltaTra.NetworkLayer.URIs
 {
     public abstract class EndpointsUri
     {
-        public static string BaseURL = Environment.GetEnvironmentVariable("WELTATRA_API_URL") ?? "http://stg.api-host.example:10001/api/";
+        public static string BaseURL = Environment.GetEnvironmentVariable("WELTATRA_API_URL") ?? "https://stg.api-host.example:10001/api/";
         public static string BaseAttachmentPreviewURL = "https://content-site.example/upload/";
 
         public static string GetIndexBooksURI = EndpointsUri.BaseURL + "IndexBook/Search";

@@ -171,7 +171,7 @@ namespace WeltaTra.ViewModels
         {
             try
             {
-                GetBabs();
+                await GetBabs();
             }
             catch (Exception ex)
             {
@@ -222,7 +222,7 @@ namespace WeltaTra.ViewModels
             catch (Exception ex)
             {
                 IsBusy = false;
-
+                await ShowAlert(ex.Message);
             }
         }
 
@@ -236,7 +236,7 @@ namespace WeltaTra.ViewModels
                     HasPrevious = true;
                     ChapterId = ChapterId - 1;
                     CurrentPageNum = 1;
-                    GetBabs();
+                    await GetBabs();
 
                 }
                 else
@@ -255,7 +255,7 @@ namespace WeltaTra.ViewModels
         {
             ChapterId = ChapterId + 1;
             CurrentPageNum = 1;
-            GetBabs();
+            await GetBabs();
         }
         [RelayCommand]
         public async Task GetNextPage()
@@ -300,7 +300,8 @@ namespace WeltaTra.ViewModels
                     }
                     catch (Exception ex)
                     {
-
+                        CurrentPageNum = CurrentPageNum - 1;
+                        throw;
                     }
                 }
             }
