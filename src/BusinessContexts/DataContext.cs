@@ -67,7 +67,7 @@ namespace WeltaTra.BusinessContexts
             {
                 BaseResponse.BaseResponse<List<TaragemDto>> returned = null;
 
-                var result = await _networkProvider.GetAsync<List<TaragemDto>>(EndpointsUri.GetTaragemURI + name_startWith.ToString());
+                var result = await _networkProvider.GetAsync<List<TaragemDto>>(EndpointsUri.GetTaragemURI + name_startWith);
                 if (result != null)
                 {
                     if (result.GridData != null)

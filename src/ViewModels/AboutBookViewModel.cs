@@ -69,10 +69,10 @@ public partial class AboutBookViewModel : BaseViewModel, IQueryAttributable
         {
             if (query != null && query.ContainsKey("book"))
             {
-                var register = query["book"] as BookDto;
-                if (register != null)
+                var selectedBook = query["book"] as BookDto;
+                if (selectedBook != null)
                 {
-                    Book = register;
+                    Book = selectedBook;
                 }
             }
             if (query != null && query.ContainsKey("Sharh"))

@@ -108,7 +108,7 @@ public partial class AnotherShorohViewModel : BaseViewModel, IQueryAttributable
             {
                 Dictionary<string, object> Param = new Dictionary<string, object>
                 {
-                    { "sharh", sharh as SharhDto}
+                    { "sharh", sharh}
                 };
                 await NavigationService.NavigateToAsync("SharhDetailsPage", Param);
             }

@@ -191,13 +191,12 @@ public partial class BaseViewModel : ObservableObject
 
                 using var stream = await result.OpenReadAsync();
 
-                System.IO.Stream streamImage = stream;
-                byte[] bytes = new byte[streamImage.Length];
-                await streamImage.ReadAsync(bytes, 0, (int)streamImage.Length);
+                byte[] bytes = new byte[stream.Length];
+                await stream.ReadAsync(bytes, 0, (int)stream.Length);
 
                 string base64 = Convert.ToBase64String(bytes);
 
-                var x = ImageSource.FromStream(() => streamImage);
+                var x = ImageSource.FromStream(() => stream);
             }
         }
         catch (Exception ex)

@@ -292,12 +292,11 @@ namespace WeltaTra.ViewModels
 
                     if (sharhresult != null && sharhresult.GridData != null)
                     {
-                        SharhList =
-                            ObservableCollectionExtensions.ToObservableCollection<SharhDto>(sharhresult.GridData);
+                        SharhList = sharhresult.GridData.ToObservableCollection();
 
-                        HasPrevious = Babs.Any(bab => bab.bab_id == BabId - 1) ? true : false;
+                        HasPrevious = Babs.Any(bab => bab.bab_id == BabId - 1);
 
-                        HasNext = Babs.Any(bab => bab.bab_id == BabId + 1) ? true : false;
+                        HasNext = Babs.Any(bab => bab.bab_id == BabId + 1);
 
                         CurrentPageNum = sharhresult.CurrentPage;
 
@@ -313,29 +312,18 @@ namespace WeltaTra.ViewModels
 
                     if (result != null && result.GridData != null)
                     {
-                        var ahadithCollection = new List<FullHadithDto>();
+                        Ahadith = result.GridData.ToObservableCollection();
 
-                        foreach (var item in result.GridData)
-                        {
-                            ahadithCollection.Add(item);
-                        }
+                        HasPrevious = Babs.Any(bab => bab.bab_id == BabId - 1);
 
-                        if (ahadithCollection != null)
-                        {
-                            Ahadith =
-                            ObservableCollectionExtensions.ToObservableCollection<FullHadithDto>(ahadithCollection);
+                        HasNext = Babs.Any(bab => bab.bab_id == BabId + 1);
 
-                            HasPrevious = Babs.Any(bab => bab.bab_id == BabId - 1) ? true : false;
+                        CurrentPageNum = result.CurrentPage;
 
-                            HasNext = Babs.Any(bab => bab.bab_id == BabId + 1) ? true : false;
+                        totalPages = result.TotalPageCount;
 
-                            CurrentPageNum = result.CurrentPage;
+                        BabDto = Babs.FirstOrDefault(bab => bab.bab_id == BabId);
 
-                            totalPages = result.TotalPageCount;
-
-                            BabDto = Babs.FirstOrDefault(bab => bab.bab_id == BabId);
-
-                        }
                     }
                 }
 
@@ -356,8 +344,7 @@ namespace WeltaTra.ViewModels
 
                 if (Babs.Any(bab => bab.bab_id == BabId - 1))
                 {
-                    int idx = BabId;
-                    BabId = idx - 1;
+                    BabId = BabId - 1;
                     CurrentPageNum = 1;
                     await GetAhadith();
                 }
@@ -372,8 +359,7 @@ namespace WeltaTra.ViewModels
         public async Task NextBab()
         {
 
-            int idx = BabId;
-            BabId = idx + 1;
+            BabId = BabId + 1;
             CurrentPageNum = 1;
             await GetAhadith();
         }
@@ -385,9 +371,9 @@ namespace WeltaTra.ViewModels
             {
                 if (hadith != null && hadith is FullHadithDto)
                 {
-                    Dictionary<string, object> paramss = new Dictionary<string, object>();
-                    paramss.Add("hadith", hadith as FullHadithDto);
-                    await NavigationService.NavigateToAsync("HadithTranslationsPage", paramss);
+                    Dictionary<string, object> parameters = new Dictionary<string, object>();
+                    parameters.Add("hadith", hadith);
+                    await NavigationService.NavigateToAsync("HadithTranslationsPage", parameters);
 
                 }
             }
@@ -406,9 +392,9 @@ namespace WeltaTra.ViewModels
             {
                 if (hadith != null && hadith is FullHadithDto)
                 {
-                    Dictionary<string, object> paramss = new Dictionary<string, object>();
-                    paramss.Add("hadith", hadith as FullHadithDto);
-                    await NavigationService.NavigateToAsync("TakhregPage", paramss);
+                    Dictionary<string, object> parameters = new Dictionary<string, object>();
+                    parameters.Add("hadith", hadith);
+                    await NavigationService.NavigateToAsync("TakhregPage", parameters);
 
                 }
             }
@@ -427,9 +413,9 @@ namespace WeltaTra.ViewModels
             {
                 if (hadith != null && hadith is FullHadithDto)
                 {
-                    Dictionary<string, object> paramss = new Dictionary<string, object>();
-                    paramss.Add("hadith", hadith as FullHadithDto);
-                    await NavigationService.NavigateToAsync("AnotherShorohPage", paramss);
+                    Dictionary<string, object> parameters = new Dictionary<string, object>();
+                    parameters.Add("hadith", hadith);
+                    await NavigationService.NavigateToAsync("AnotherShorohPage", parameters);
 
                 }
             }
@@ -449,8 +435,7 @@ namespace WeltaTra.ViewModels
 
                 if (totalPages > CurrentPageNum)
                 {
-                    int pagenumber = CurrentPageNum;
-                    CurrentPageNum = pagenumber + 1;
+                    CurrentPageNum = CurrentPageNum + 1;
 
                     await Loading();
                 }

@@ -44,17 +44,17 @@ namespace WeltaTra.ViewModels
             }
         }
 
-        private int _chapteId;
+        private int _chapterId;
 
         public int ChapterId
         {
-            get { return _chapteId; }
+            get { return _chapterId; }
             set
             {
-                if (_chapteId == value)
+                if (_chapterId == value)
                     return;
 
-                _chapteId = value;
+                _chapterId = value;
                 OnPropertyChanged(nameof(ChapterId));
             }
         }
@@ -199,14 +199,14 @@ namespace WeltaTra.ViewModels
                         }
                         else
                         {
-                            foreach (var bap in response.GridData)
+                            foreach (var bab in response.GridData)
                             {
-                                Babs.Add(bap);
+                                Babs.Add(bab);
                             }
 
                         }
-                        HasPrevious = Chapters.Any(ch => ch.chapter_id == ChapterId - 1) == true ? true : false;
-                        HasNext = Chapters.Any(ch => ch.chapter_id == ChapterId + 1) == true ? true : false;
+                        HasPrevious = Chapters.Any(ch => ch.chapter_id == ChapterId - 1);
+                        HasNext = Chapters.Any(ch => ch.chapter_id == ChapterId + 1);
                         CurrentPageNum = response.CurrentPage;
                         totalPages = response.TotalPageCount;
                         ChapterDto = Chapters.FirstOrDefault(chapter => chapter.chapter_id == ChapterId);
@@ -282,9 +282,9 @@ namespace WeltaTra.ViewModels
                                 }
                                 else
                                 {
-                                    foreach (var bap in response.GridData)
+                                    foreach (var bab in response.GridData)
                                     {
-                                        Babs.Add(bap);
+                                        Babs.Add(bab);
                                     }
 
                                 }
@@ -323,13 +323,13 @@ namespace WeltaTra.ViewModels
                 if(bab == null || !(bab is BookChapterBabDto)) { return; }
                 Dictionary<string, object> NavData = new Dictionary<string, object>();
                 NavData.Add("babsList", Babs);
-                NavData.Add("bookbab",bab as BookChapterBabDto);
+                NavData.Add("bookbab",bab);
                 NavData.Add("bookid", BookId);
                 if(isSharh)
                 {
                     NavData.Add("Sharh", isSharh);
                 }
-                await NavigationService.NavigateToAsync($"BookAhadithPage", NavData);
+                await NavigationService.NavigateToAsync("BookAhadithPage", NavData);
 
 
             }

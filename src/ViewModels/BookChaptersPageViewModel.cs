@@ -155,7 +155,7 @@ namespace WeltaTra.ViewModels
                 var navigationParameter = new Dictionary<string, object>
             {
                   {"chaptersList",Chapters },
-                 {"bookchapter",(chapter as BookChapterBabDto)},
+                 {"bookchapter",chapter},
                  { "bookid",Book.book_id}
             };
                 if (isSharh)

@@ -93,7 +93,7 @@ namespace WeltaTra.ViewModels
 
                 var navigationParameter = new Dictionary<string, object>
             {
-                 {"book",(book as BookDto)}
+                 {"book",book}
             };
                 if (isSharh)
                 {

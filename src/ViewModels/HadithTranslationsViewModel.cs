@@ -35,8 +35,8 @@ namespace WeltaTra.ViewModels
             {
                 if (query != null && query.ContainsKey("hadith"))
                 {
-                    var browserResult = query["hadith"] as FullHadithDto;
-                    Hadith = browserResult._hadithNewOrg;
+                    var fullHadith = query["hadith"] as FullHadithDto;
+                    Hadith = fullHadith._hadithNewOrg;
                     await GetHadithTranslations();
                 }
             }

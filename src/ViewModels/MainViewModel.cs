@@ -120,25 +120,25 @@ public partial class MainViewModel : BaseViewModel
     {
         try
         {
-            if (cat is null || !(cat is IndexBookDto))
+            if (cat is not IndexBookDto category)
                 return;
             var parameters = new Dictionary<string, object>();
-            var subCategories = IndexBooksList?.Where(i => i.sub_menu == (cat as IndexBookDto)?.sort_menu)
+            var subCategories = IndexBooksList?.Where(i => i.sub_menu == category.sort_menu)
                 .ToObservableCollection();
             if (subCategories?.Count > 0)
             {
-                parameters.Add(key:"subcats",(cat as IndexBookDto));
+                parameters.Add(key:"subcats",category);
                 await NavigationService.NavigateToAsync("SubCatPage",parameters);
                 return;
             }
             
             IsBusy = true;
-            var result = await _dataContext.GetCatBooksAsync((cat as IndexBookDto)!.id);
+            var result = await _dataContext.GetCatBooksAsync(category.id);
             IsBusy = false;
             if (result != null)
             {
                 parameters.Add(key:"books",result);
-                parameters.Add(key:"title",(cat as IndexBookDto)!.name);
+                parameters.Add(key:"title",category.name);
                 await NavigationService.NavigateToAsync("BooksPage",parameters);
             }
         }

@@ -101,7 +101,7 @@ namespace WeltaTra.ViewModels
             try
             {
 
-                if (cat == null || cat is not IndexBookDto)
+                if (cat is not IndexBookDto category)
                     return;
 
                 Dictionary<string, object> keyValuePairs = new Dictionary<string, object>();
@@ -109,16 +109,16 @@ namespace WeltaTra.ViewModels
                 IsBusy = true;
 
                 IEnumerable<BookDto> response =
-                    (cat as IndexBookDto).sort_menu == null
-                    && (cat as IndexBookDto).master_menu == null
-                    && (cat as IndexBookDto).sort_menu == null ? await _dataContext.GetSharhBooksAsync((cat as IndexBookDto).id): await _dataContext.GetCatBooksAsync((cat as IndexBookDto).id);
+                    category.sort_menu == null
+                    && category.master_menu == null
+                    && category.sort_menu == null ? await _dataContext.GetSharhBooksAsync(category.id): await _dataContext.GetCatBooksAsync(category.id);
 
                 IsBusy = false;
 
                 if (response != null)
                 {
                     keyValuePairs.Add("books", response);
-                    keyValuePairs.Add("title", (cat as IndexBookDto).name);
+                    keyValuePairs.Add("title", category.name);
                     if (isSharh)
                         keyValuePairs.Add("Sharh", isSharh);
                     await NavigationService.NavigateToAsync("BooksPage", keyValuePairs);

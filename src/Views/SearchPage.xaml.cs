@@ -14,11 +14,11 @@ public partial class SearchPage : ContentPage
     {
         try
         {
-            if (BindingContext != null)
+            if (BindingContext is ViewModels.SearchPageViewModel viewModel)
             {
-                (this.BindingContext as ViewModels.SearchPageViewModel).SearchTxt = null;
-                (this.BindingContext as ViewModels.SearchPageViewModel).Ahadith = null;
-                (this.BindingContext as ViewModels.SearchPageViewModel).SelectedBook = null;
+                viewModel.SearchTxt = null;
+                viewModel.Ahadith = null;
+                viewModel.SelectedBook = null;
             }
 
         }

@@ -8,6 +8,6 @@ public partial class SubCatPage : ContentPage
 	{
 		InitializeComponent();
 
-		BindingContext = Application.Current?.Handler?.MauiContext?.Services.GetService<SubCatPageViewModel>(); ;
+		BindingContext = Application.Current?.Handler?.MauiContext?.Services.GetService<SubCatPageViewModel>();
 	}
 }

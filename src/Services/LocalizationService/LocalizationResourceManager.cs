@@ -158,7 +158,7 @@ public partial class LocalizationResourceManager
 	public static string GetValueUsingResourceManager(string resourceKey, params object[] @params)
 	{
 		var txt = _instance[resourceKey];
-		return @params == null || !@params.Any() ? txt : string.Format(txt, @params); ;
+		return @params == null || !@params.Any() ? txt : string.Format(txt, @params);
 	}
 
 	private string CheckPossibleKeyItem(string resourceKey)

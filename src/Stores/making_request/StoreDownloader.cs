@@ -60,7 +60,7 @@ public class StoreDownloader
 						filePath: HadithDataLocalPath(),
 						onRead: progress =>
 						{
-							OnSlide?.Invoke((progress, (int)100, 0));
+							OnSlide?.Invoke((progress, 100, 0));
 						},
 						onAssigneeHashmapRef: rawList =>
 						{
