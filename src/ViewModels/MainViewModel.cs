@@ -33,7 +33,7 @@ public partial class MainViewModel : BaseViewModel
     public StatisticDto Statistics => SingletonLockups.CurrentInstance.GetStatistics();
     public string HijriDate => ConvertToHijriDate.TryConvertToHijriDate(DateTime.Now); 
 
-    public static void ResetFirstLoadRecitation() => SingletonLockups.CurrentInstance.Reset();
+    public static void ResetFirstLoad() => SingletonLockups.CurrentInstance.Reset();
 
     [RelayCommand]
     public async Task GoToTaragemPage()

@@ -15,7 +15,7 @@ public class BrowseTests
     [Fact]
     public async Task HomePageShowsTheHijriDateTheStatisticsAndTheMainCategories()
     {
-        MainViewModel.ResetFirstLoadRecitation();
+        MainViewModel.ResetFirstLoad();
         var home = Start();
         await home.LoadingCommand.ExecutionTask;
         var page = Shell.Current.CurrentPage;

@@ -91,7 +91,7 @@ public partial class LocalizationResourceManager
 			IsEnglish = CurrentLang.English;
 			Preferences.Default.Set("IsEnglish", IsEnglish);
 
-			MainViewModel.ResetFirstLoadRecitation();
+			MainViewModel.ResetFirstLoad();
 
 			if (LastIsEnglishBoolForReset != IsEnglish && CurrentCultureCodeChanged != null) CurrentCultureCodeChanged(IsEnglish);
 			if (LastIsEnglishBoolForReset != IsEnglish) LastIsEnglishBoolForReset = IsEnglish;
