@@ -11,9 +11,9 @@ namespace WeltaTra.Helpers
         {
             try
             {
-                var permissiontStatus = await PermissionsHelper.CheckAndRequestPermissionAsync<Microsoft.Maui.ApplicationModel.Permissions.PostNotifications>();
+                var permissionStatus = await PermissionsHelper.CheckAndRequestPermissionAsync<Microsoft.Maui.ApplicationModel.Permissions.PostNotifications>();
 
-                if (permissiontStatus != PermissionStatus.Granted)
+                if (permissionStatus != PermissionStatus.Granted)
                 {
                     await PopupNavigation.Instance.PushAsync(new Views.Popups.ToastPopup
                     {
